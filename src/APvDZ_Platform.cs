@@ -29,7 +29,7 @@
 			/// </summary>
 			private static void InitSocialLink(){
 				
-				if(current == PLATFORM.ANDROID)
+				if(current == PLATFORM.AndroidPlayMarket)
 					_social_link = new string[]{"http://app.example/android", "http://app.example/android","http://app.example/achiv/"};
 				else
 					_social_link = null;
@@ -77,7 +77,7 @@
 			private static void InitReviewLink(){
 				string _str = string.Empty;
 				
-				if(current == PLATFORM.ANDROID)
+				if(current == PLATFORM.AndroidPlayMarket)
 					_str = "https://play.google.com/store/apps/details?id=com.example.game";
 
 
@@ -96,7 +96,7 @@
 			private static void InitGoogleAccountID(){
 				string _str = string.Empty;
 				
-				if(current == PLATFORM.ANDROID)
+				if(current == PLATFORM.AndroidPlayMarket)
 					_str = "YOUR_GOOGLE_ANALYTICS_ACCOUNT_ID";
 
 
@@ -117,7 +117,7 @@
 			private static void InitPrefix(){
 				string _str = string.Empty;
 				
-				if(current == PLATFORM.ANDROID)
+				if(current == PLATFORM.AndroidPlayMarket)
 					_str = "zhiab";
 
 				_prefix = _str;
@@ -182,7 +182,7 @@
 			private static void InitFlurryKey(){
 				string _str = string.Empty;
 				
-				if(current == PLATFORM.ANDROID)
+				if(current == PLATFORM.AndroidPlayMarket)
 					_str = "YOUR_FLURRY_API_KEY";
 
 
@@ -231,7 +231,7 @@
 				
 				string _str = string.Empty;
 				
-				if(current ==  PLATFORM.ANDROID)
+				if(current ==  PLATFORM.AndroidPlayMarket)
 					_str = string.Empty;
 							
 
@@ -280,7 +280,7 @@
 			private static void InitAd(){
 				
 				if(
-					(current == PLATFORM.ANDROID) 
+					(current == PLATFORM.AndroidPlayMarket) 
 				)
 				{
 					_vungleAppId = "YOUR_VUNGLE_APP_ID";
@@ -308,7 +308,7 @@
 				_tapjoyAppSecret = string.Empty;
 
 				
-				if(current ==  PLATFORM.ANDROID)
+				if(current ==  PLATFORM.AndroidPlayMarket)
 				{
 					_tapjoyAppId = "YOUR_TAPJOY_APP_ID";
 					_tapjoyAppSecret = "YOUR_TAPJOY_APP_SECRET";
