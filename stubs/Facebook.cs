@@ -141,7 +141,9 @@ namespace Prime31
 				return;
 			}
 			string page = graphPath.Substring("me/likes/".Length);
-			List<object> data = likedPages.Where(liked => liked == page).Select(liked => (object)new Dictionary<string, object>() { { "id", liked } }).ToList();
+			List<object> data = new List<object>();
+			if (likedPages.Contains(page))
+				data.Add(new Dictionary<string, object>() { { "id", page } });
 			completionHandler(null, new Dictionary<string, object>() { { "data", data } });
 		}
 	}
