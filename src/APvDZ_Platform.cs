@@ -8,10 +8,21 @@
 			
 
 	 		/// <summary>
-	 		/// Every Init method reads this value, so it must already hold the platform when the
-	 		/// static constructor runs. Setting it afterwards does not refresh the derived values.
+	 		/// Every Init method reads this value. Setting it runs the static constructor first, so
+	 		/// the setter computes the derived values again for the platform that is set.
 	 		/// </summary>
-	 		public static PLATFORM current;
+	 		private static PLATFORM _current;
+	 		public static PLATFORM current {
+	 			get{
+	 				return _current;
+	 			}
+	 			set{
+	 				_current = value;
+	 				InitSocialLink(); InitSocial(); InitReviewLink(); InitGoogleAccountID(); InitPrefix();
+	 				InitIsGameCenter(); InitIsShopCoins(); InitFlurryKey(); InitReviewLevelNumber();
+	 				InitIsStandAlone(); InitBuyLink(); InitGooglePlay(); InitAd(); InitTapJoy();
+	 			}
+	 		}
 
 
 
@@ -279,6 +290,8 @@
 			/// </summary>
 			private static void InitAd(){
 				
+				_vungleAppId = _unityAdsAppId = null;
+				_mopubId = null;
 				if(
 					(current == PLATFORM.AndroidPlayMarket) 
 				)

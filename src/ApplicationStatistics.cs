@@ -312,25 +312,25 @@ public class ApplicationStatistics : Singleton<ApplicationStatistics> {
 					case IF_ACTION.RESTART:
 						if( value == 100 ) {
 							CountedEvent( "Pause", new Dictionary<string, string>() {
-								{ "button", "RESUME" },
+								{ "button", "RESTART" },
 								{ "lvl", number.ToString() }
 							}, false );
 						} else if( value == 101 ) {
 							CountedEvent( "Pause", new Dictionary<string, string>() {
-								{ "button", "RESUME" },
+								{ "button", "RESTART" },
 								{ "lvl", number.ToString() }
 							}, false );
 						}
 						break;
 					case IF_ACTION.SHOP:
 						CountedEvent( "Pause", new Dictionary<string, string>() {
-							{ "button", "RESUME" },
+							{ "button", "SHOP" },
 							{ "lvl", number.ToString() }
 						}, false );
 						break;
 					case IF_ACTION.SOUND:
 						CountedEvent( "Pause", new Dictionary<string, string>() {
-							{ "button", "RESUME" },
+							{ "button", "SOUND" },
 							{ "lvl", number.ToString() }
 						}, false );
 						break;

@@ -16,13 +16,14 @@ public class StylusStateWrapper
 	public static int GetButtonState()
 	{
 		// The class and field IDs are looked up only on the first call and then reused. Every read
-		// needs both handles, so they are kept together.
+		// needs both handles, so they are kept together. The class is kept as a global reference,
+		// because the local one that FindClass returns is freed when the frame ends.
 		if (fieldButtonState==System.IntPtr.Zero) {
 
 			// Android plugins are buit into unityPlayerActivitySPen. You
 			//  will need to rename this if you don't use this default Activity.
-			classActivity = AndroidJNI.FindClass(
-			    "com.lansarix.utilities.UnityPlayerActivitySPen");
+			classActivity = AndroidJNI.NewGlobalRef(AndroidJNI.FindClass(
+			    "com.lansarix.utilities.UnityPlayerActivitySPen"));
 			fieldButtonState = AndroidJNI.GetStaticFieldID(classActivity,
 			    "buttonState", "I");
 		

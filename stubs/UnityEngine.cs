@@ -111,31 +111,62 @@ namespace UnityEngine
 
 	/// <summary>
 	/// The device's Java side: a static int field of a class is read and written by its handles.
+	/// FindClass gives a local reference, which EndFrame frees; NewGlobalRef gives one that lasts.
 	/// </summary>
 	public static class AndroidJNI
 	{
-		static readonly List<string> names = new List<string>();
+		static readonly List<string> fields = new List<string>();
+		static readonly List<string> references = new List<string>();
+		static readonly List<IntPtr> locals = new List<IntPtr>();
 		static readonly Dictionary<IntPtr, int> intFields = new Dictionary<IntPtr, int>();
 
-		static IntPtr Handle(string name)
+		static IntPtr Reference(string className)
 		{
-			if (!names.Contains(name))
-				names.Add(name);
-			return new IntPtr(names.IndexOf(name) + 1);
+			references.Add(className);
+			return new IntPtr(references.Count);
+		}
+
+		static string ClassOf(IntPtr clazz)
+		{
+			string className = references[(int)clazz - 1];
+			if (className == null)
+				throw new InvalidOperationException("JNI ERROR: use of a deleted local reference " + clazz);
+			return className;
 		}
 
 		public static IntPtr FindClass(string name)
 		{
-			return Handle(name);
+			IntPtr local = Reference(name);
+			locals.Add(local);
+			return local;
+		}
+
+		public static IntPtr NewGlobalRef(IntPtr obj)
+		{
+			return Reference(ClassOf(obj));
+		}
+
+		/// <summary>
+		/// Host call: the native frame returns to Java, which frees its local references.
+		/// </summary>
+		public static void EndFrame()
+		{
+			foreach (IntPtr local in locals)
+				references[(int)local - 1] = null;
+			locals.Clear();
 		}
 
 		public static IntPtr GetStaticFieldID(IntPtr clazz, string name, string sig)
 		{
-			return Handle(names[(int)clazz - 1] + "." + name + ":" + sig);
+			string field = ClassOf(clazz) + "." + name + ":" + sig;
+			if (!fields.Contains(field))
+				fields.Add(field);
+			return new IntPtr(fields.IndexOf(field) + 1);
 		}
 
 		public static int GetStaticIntField(IntPtr clazz, IntPtr fieldID)
 		{
+			ClassOf(clazz);
 			int value;
 			intFields.TryGetValue(fieldID, out value);
 			return value;
@@ -143,6 +174,7 @@ namespace UnityEngine
 
 		public static void SetStaticIntField(IntPtr clazz, IntPtr fieldID, int val)
 		{
+			ClassOf(clazz);
 			intFields[fieldID] = val;
 		}
 	}

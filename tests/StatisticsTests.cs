@@ -16,6 +16,19 @@ public class StatisticsTests : GameTest
 		Assert.Equal("YOUR_TAPJOY_APP_SECRET", APvDZ_Platform.tapjoyAppSecret);
 		Assert.Equal(7, APvDZ_Platform.review_level_numbers[0]);
 		Assert.True(APvDZ_Platform.isShopCoins);
+
+		APvDZ_Platform.current = PLATFORM.iOS;
+		try
+		{
+			Assert.Null(APvDZ_Platform.social_link);
+			Assert.Equal("", APvDZ_Platform.prefix);
+			Assert.Null(APvDZ_Platform.mopubId);
+			Assert.Equal("", APvDZ_Platform.tapjoyAppSecret);
+		}
+		finally
+		{
+			APvDZ_Platform.current = PLATFORM.AndroidPlayMarket;
+		}
 	}
 
 	[Fact]
@@ -142,6 +155,8 @@ public class StatisticsTests : GameTest
 		AndroidJNI.SetStaticIntField(activity, buttonState, StylusStateWrapper.BUTTON_PRIMARY | StylusStateWrapper.BUTTON_BACK);
 		Assert.Equal(9, StylusStateWrapper.GetButtonState());
 
+		AndroidJNI.EndFrame();
+		activity = AndroidJNI.FindClass("com.lansarix.utilities.UnityPlayerActivitySPen");
 		AndroidJNI.SetStaticIntField(activity, buttonState, 0);
 		Assert.Equal(0, StylusStateWrapper.GetButtonState());
 	}
