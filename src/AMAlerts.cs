@@ -19,7 +19,6 @@ public static class AMAlerts {
             return SHOW_ERROR.PREVIOUS_PROCESSING;
         }
         clickedButtonAtIndexCallback = callback;
-        SHOW_ERROR oError = SHOW_ERROR.NOT_IPHONE;
          // Maps the label the plugin returns back to its index in buttons. A cancel passes null,
          // which matches nothing, so it reports index 0.
          _clickCallback = delegate(string button) {
@@ -37,8 +36,7 @@ public static class AMAlerts {
        // reported back stays tied to the caller's array order.
        EtceteraAndroid.showAlert(title, text, buttons[1], buttons[0]);
         
-        oError = SHOW_ERROR.OK;
-        return oError;
+        return SHOW_ERROR.OK;
     }
     
     /// <summary>
