@@ -86,14 +86,13 @@
 				
 
 			private static void InitReviewLink(){
-				string _str = string.Empty;
+				_review_link = string.Empty;
 				
 				if(current == PLATFORM.AndroidPlayMarket)
-					_str = "https://play.google.com/store/apps/details?id=com.example.game";
+					_review_link = "https://play.google.com/store/apps/details?id=com.example.game";
 
 
 
-				_review_link = _str;
 			}
 
 			private static string _google_accountid;
@@ -105,14 +104,13 @@
 				
 
 			private static void InitGoogleAccountID(){
-				string _str = string.Empty;
+				_google_accountid = string.Empty;
 				
 				if(current == PLATFORM.AndroidPlayMarket)
-					_str = "YOUR_GOOGLE_ANALYTICS_ACCOUNT_ID";
+					_google_accountid = "YOUR_GOOGLE_ANALYTICS_ACCOUNT_ID";
 
 
 				
-				_google_accountid = _str;
 			}
 
 			private static string _prefix;
@@ -126,12 +124,11 @@
 			
 			
 			private static void InitPrefix(){
-				string _str = string.Empty;
+				_prefix = string.Empty;
 				
 				if(current == PLATFORM.AndroidPlayMarket)
-					_str = "zhiab";
+					_prefix = "zhiab";
 
-				_prefix = _str;
 			}
 
 			private static bool _isGameCenter;
@@ -146,9 +143,7 @@
 			
 			private static void InitIsGameCenter(){
 				
-				bool _bson = false;
-				
-				_isGameCenter = _bson;
+				_isGameCenter = false;
 
 			}
 
@@ -166,16 +161,11 @@
 			
 			
 			/// <summary>
-			/// The assignment of true overrides the false default, so isShopCoins is always true
-			/// after construction.
+			/// isShopCoins is always true after construction.
 			/// </summary>
 			private static void InitIsShopCoins(){
 				
-				bool _bson = false;
-
-				_bson = true;
-
-				_isShopCoins = _bson;
+				_isShopCoins = true;
 				
 			}
 
@@ -191,13 +181,12 @@
 			
 			
 			private static void InitFlurryKey(){
-				string _str = string.Empty;
+				_flurry_key = string.Empty;
 				
 				if(current == PLATFORM.AndroidPlayMarket)
-					_str = "YOUR_FLURRY_API_KEY";
+					_flurry_key = "YOUR_FLURRY_API_KEY";
 
 
-				_flurry_key = _str;
 			}
 
 			private static int[] _review_level_numbers;
@@ -224,10 +213,7 @@
 			
 			private static void InitIsStandAlone(){
 				
-				bool _bson = false;
-				
-				
-				_isStandAlone = _bson;
+				_isStandAlone = false;
 			}
 
 
@@ -240,14 +226,13 @@
 			
 			private static void InitBuyLink(){
 				
-				string _str = string.Empty;
+				_buyLink = string.Empty;
 				
 				if(current ==  PLATFORM.AndroidPlayMarket)
-					_str = string.Empty;
+					_buyLink = string.Empty;
 							
 
 				
-				_buyLink = _str;
 			}
 
 			private static string _googlePlayId;
