@@ -24,9 +24,9 @@ public class ApplicationStatistics : Singleton<ApplicationStatistics> {
 	/// if absent, so existing counts survive restarts. Schema errors are swallowed.
 	/// </summary>
 	public static void Init(){
-		Singleton<ApplicationStatistics>.Instance._sqlDB = new SqliteDatabase("ApplicationStatistics.db"); 
+		Instance._sqlDB = new SqliteDatabase("ApplicationStatistics.db"); 
 		try{
-			Singleton<ApplicationStatistics>.Instance._sqlDB.ExecuteScript(
+			Instance._sqlDB.ExecuteScript(
 				"CREATE TABLE IF NOT EXISTS " + TABLE.LEVELS + " (" +
 				"Level				integer NOT NULL UNIQUE," +
 				"LoseCount			integer NOT NULL DEFAULT 0," +
@@ -46,14 +46,14 @@ public class ApplicationStatistics : Singleton<ApplicationStatistics> {
 	/// since the last teardown.
 	/// </summary>
 	public override void OnDestroy() {
-		if( Singleton<ApplicationStatistics>.Instance != null && Singleton<ApplicationStatistics>.Instance._sqlDB != null ) {
-			Singleton<ApplicationStatistics>.Instance._sqlDB.ExecuteScript( "UPDATE " + TABLE.EVENT_COUNT + " SET CountPerSession = 0" );
+		if( Instance != null && Instance._sqlDB != null ) {
+			Instance._sqlDB.ExecuteScript( "UPDATE " + TABLE.EVENT_COUNT + " SET CountPerSession = 0" );
 		}
 		base.OnDestroy();
 	}
 	
 	public static int GetMaxLevel() {
-		DataTable rawData = Singleton<ApplicationStatistics>.Instance._sqlDB.ExecuteQuery( "SELECT max(Level) FROM " + TABLE.LEVELS + "" );
+		DataTable rawData = Instance._sqlDB.ExecuteQuery( "SELECT max(Level) FROM " + TABLE.LEVELS + "" );
 		// With an empty table, max() yields a single row whose value is NULL, so the null check
 		// falls back to 0.
 		return rawData.Rows.Count > 0 && rawData.Rows[ 0 ][ "max(Level)" ] != null ? (int)rawData.Rows[ 0 ][ "max(Level)" ] : 0;
@@ -81,18 +81,18 @@ public class ApplicationStatistics : Singleton<ApplicationStatistics> {
 	public static void WinLoseLevel( bool win, int number, bool passAll, int fertelizerCount, int starForLevel, int starForLocation, int starTotal ) {
 		string col = win ? "WinCount" : "LoseCount";
 		//Upsert - http://www.sqlite.org/lang_UPSERT.html
-		Singleton<ApplicationStatistics>.Instance._sqlDB.ExecuteScript( "INSERT OR IGNORE INTO " + TABLE.LEVELS + " (Level) VALUES (" + number + ");" +
+		Instance._sqlDB.ExecuteScript( "INSERT OR IGNORE INTO " + TABLE.LEVELS + " (Level) VALUES (" + number + ");" +
 			"UPDATE " + TABLE.LEVELS + " SET " + col + " = " + col + " + 1 WHERE Level LIKE " + number + ";" );
 		
 		if( win ) {
 			FlurryBinding.LogEvent( "Level_win", new Dictionary<string, string>() {
 				{ "lvl", ( number + 1 ).ToString() },
-				{ "attempt", ApplicationStatistics.GetWinCount( number ).ToString() }
+				{ "attempt", GetWinCount( number ).ToString() }
 			} );
 			if( passAll ) {
 				FlurryBinding.LogEvent( "Game_Repeate", new Dictionary<string, string>() {
 					{ "lvl", ( number + 1 ).ToString() },
-					{ "attempt", ApplicationStatistics.GetWinCount( number ).ToString() }
+					{ "attempt", GetWinCount( number ).ToString() }
 				} );
 			}
 			// Lists the names of the bonuses used this level, separated by spaces, with a trailing
@@ -113,7 +113,7 @@ public class ApplicationStatistics : Singleton<ApplicationStatistics> {
 				{ _specNames[ 2 ], _specCount[ 2 ].ToString() }
 			} );
 			FlurryBinding.LogEvent( "LevelStars", new Dictionary<string, string>() {
-				{ "count", ApplicationStatistics.GetWinCount( number ).ToString() },
+				{ "count", GetWinCount( number ).ToString() },
 				{ "lvl", ( number + 1 ).ToString() },
 				{ "forLvl", starForLevel.ToString() },
 				{ "forLoc", starForLocation.ToString() },
@@ -122,7 +122,7 @@ public class ApplicationStatistics : Singleton<ApplicationStatistics> {
 		} else {
 			FlurryBinding.LogEvent( "Level_lose", new Dictionary<string, string>() {
 				{ "lvl", ( number + 1 ).ToString() },
-				{ "attempt", ApplicationStatistics.GetLoseCount( number ).ToString() }
+				{ "attempt", GetLoseCount( number ).ToString() }
 			} );
 		}
 	}
@@ -132,7 +132,7 @@ public class ApplicationStatistics : Singleton<ApplicationStatistics> {
 	/// </summary>
 	public static int GetWinLoseCount( bool win, int number ) {
 		string col = win ? "WinCount" : "LoseCount";
-		DataTable rawData = Singleton<ApplicationStatistics>.Instance._sqlDB.ExecuteQuery( "SELECT " + col + " FROM " + TABLE.LEVELS + " WHERE Level LIKE " + number );
+		DataTable rawData = Instance._sqlDB.ExecuteQuery( "SELECT " + col + " FROM " + TABLE.LEVELS + " WHERE Level LIKE " + number );
 		return rawData.Rows.Count > 0 ? (int)rawData.Rows[ 0 ][ rawData.Columns[ 0 ] ] : 0;
 	}
 		
@@ -155,9 +155,9 @@ public class ApplicationStatistics : Singleton<ApplicationStatistics> {
 	private static void CountedEvent( string eventId, Dictionary<string, string> parameters = null, bool needMaxLevel = true ) { 
 		string safeId = eventId == null ? eventId : eventId.Replace( "'", "''" );
 		//Upsert - http://www.sqlite.org/lang_UPSERT.html
-		Singleton<ApplicationStatistics>.Instance._sqlDB.ExecuteScript( "INSERT OR IGNORE INTO " + TABLE.EVENT_COUNT + " (Id) VALUES ('" + safeId + "');" +
+		Instance._sqlDB.ExecuteScript( "INSERT OR IGNORE INTO " + TABLE.EVENT_COUNT + " (Id) VALUES ('" + safeId + "');" +
 			"UPDATE " + TABLE.EVENT_COUNT + " SET Count = Count + 1, CountPerSession = CountPerSession + 1 WHERE Id LIKE '" + safeId + "';" );
-		DataTable data = Singleton<ApplicationStatistics>.Instance._sqlDB.ExecuteQuery( "SELECT Count, CountPerSession FROM " + TABLE.EVENT_COUNT + " WHERE Id LIKE '" + safeId + "'" );
+		DataTable data = Instance._sqlDB.ExecuteQuery( "SELECT Count, CountPerSession FROM " + TABLE.EVENT_COUNT + " WHERE Id LIKE '" + safeId + "'" );
 		if( parameters == null ) {
 			parameters = new Dictionary<string, string>();
 		}
@@ -166,7 +166,7 @@ public class ApplicationStatistics : Singleton<ApplicationStatistics> {
 		parameters.Add( "count", data.Rows[ 0 ][ "Count" ].ToString() );
 		parameters.Add( "countPerSession", data.Rows[ 0 ][ "CountPerSession" ].ToString() );
 		if( needMaxLevel ) {
-			parameters.Add( "lvl", ( ApplicationStatistics.GetMaxLevel() + 1 ).ToString() );
+			parameters.Add( "lvl", ( GetMaxLevel() + 1 ).ToString() );
 		}
 	FlurryBinding.LogEvent( eventId, parameters );
 	}
@@ -262,9 +262,9 @@ public class ApplicationStatistics : Singleton<ApplicationStatistics> {
 	/// has been recorded. After that, its own EVENT_COUNT row blocks it.
 	/// </summary>
 	private static void FirstBuy(string what) {
-		if( (int)Singleton<ApplicationStatistics>.Instance._sqlDB.ExecuteQuery( 
+		if( (int)Instance._sqlDB.ExecuteQuery( 
 			"SELECT count(count) FROM `EVENT_COUNT` where Id = 'Bought_coins'" ).Rows[ 0 ][ "count(count)" ] > 0 && 
-				(int)Singleton<ApplicationStatistics>.Instance._sqlDB.ExecuteQuery( 
+				(int)Instance._sqlDB.ExecuteQuery( 
 			"SELECT count(count) FROM `EVENT_COUNT` where Id = 'First_buy_after_purchase'" ).Rows[ 0 ][ "count(count)" ] <= 0  ) {
 			CountedEvent( "First_buy_after_purchase", new Dictionary<string, string>(){
 				{ "what", what }
