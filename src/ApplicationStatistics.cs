@@ -71,7 +71,7 @@ public class ApplicationStatistics : Singleton<ApplicationStatistics> {
 	/// slots match _specNames by position.
 	/// </summary>
 	public static void StartLevel() {
-		_specCount = new int[3];
+		_specCount = new int[_specNames.Length];
 	}
 	/// <summary>
 	/// number is zero-based. Flurry receives number + 1. The row is created on first sight, then
