@@ -481,7 +481,7 @@ public static class SocialIntegrationBinding
 
         TwitterAndroid.init(APvDZ_Platform.twKey, APvDZ_Platform.twSecret);
         // Blocks the calling thread for 500 ms before the first login check.
-        System.Threading.Thread.Sleep(500);
+        Thread.Sleep(500);
         _twWasInit = true;
         _twitterLogin();
     }
